@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using CustomUtils;
 
-public delegate void voidDelegate ();
+public delegate void emptyDelegate ();
 
 public abstract class AbstractLoader : MonoBehaviour
 {

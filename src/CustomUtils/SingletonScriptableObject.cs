@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace CustomUtils
+{
+	public abstract class SingletonScriptableObject<T> : ScriptableObject where T : ScriptableObject
+	{
+	}
+}

@@ -1,0 +1,3 @@
+public class LevelsLoader : AbstractLoader
+{
+}
