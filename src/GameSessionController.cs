@@ -73,9 +73,8 @@ public class GameSessionController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// When the keyboard is too small for the answer, this recurses to the next level. GetNextLevel
-	/// only advances if CurrentLevel changes elsewhere, so repeated failures can recurse without
-	/// end.
+	/// When the keyboard is too small for the answer, the saved level advances past it and this
+	/// recurses to the next level.
 	/// </summary>
 	public void InitLevel ()
 	{
@@ -84,6 +83,7 @@ public class GameSessionController : MonoBehaviour
 		activelevel = db.GetNextLevel ();
 		input.InitLevelString (activelevel.trueText);
 		if (!keyboard.InitChars (activelevel.trueText)) {
+			db.NextLevel ();
 			InitLevel ();
 			return;
 		}

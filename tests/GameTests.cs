@@ -149,4 +149,14 @@ public class GameTests
 		Assert.Equal ("___", Answer);
 		Assert.True (!game.help.gameObject.activeSelf && game.shop.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void LevelLongerThanTheKeyboardIsPassedOver ()
+	{
+		game.session.db.levels.Insert (0, new Level { trueText = "ABCDEFGHIJKLM" });
+		game.session.InitLevel ();
+		Engine.RunFrame ();
+		Assert.Equal ("BAT", game.session.Level.trueText);
+		Assert.Equal ("___", Answer);
+	}
 }
