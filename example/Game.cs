@@ -169,7 +169,7 @@ public class Game
 		if (!canvas.activeSelf) {
 			return s.AppendLine ("No levels loaded.").ToString ();
 		}
-		s.AppendLine ("Saved level " + (LevelsDatabase.CurrentLevel + 1) + " of " + session.db.levels.Count + "   coins " + Settings.Coins);
+		s.AppendLine ("Solved " + LevelsDatabase.CurrentLevel + " of " + session.db.levels.Count + "   coins " + Settings.Coins);
 		s.AppendLine ("Pictures: " + session.img1.sprite?.name + " | " + session.img2.sprite?.name);
 		s.AppendLine ("Words:    " + session.img1txt.text + " | " + session.img2txt.text);
 		s.AppendLine ("Answer:   " + string.Join (" ", Slots.Select (k => k.Enabled ? k.Value : "_")));
