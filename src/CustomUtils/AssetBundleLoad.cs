@@ -56,7 +56,7 @@ namespace CustomUtils
 			try {
 				Directory.CreateDirectory (Path.GetDirectoryName (config.finalPath));
 				File.WriteAllBytes (config.finalPath, www.bytes);
-			} catch (IOException) {
+			} catch (System.Exception) {
 				error (LoadErorsCode.SaveFailed);
 				yield break;
 			}
