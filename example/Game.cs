@@ -13,8 +13,7 @@ public class Game
 {
 	public static readonly string DataUrl = new Uri (Path.Combine (AppContext.BaseDirectory, "data")).AbsoluteUri;
 	public readonly GameObject canvas = new GameObject ("Canvas");
-	public readonly Dictionary<string, Button> buttons = new Dictionary<string, Button> ();
-	public LoadDbController loadDb;
+	private readonly Dictionary<string, Button> buttons = new Dictionary<string, Button> ();
 	public GameSessionController session;
 	public KeyboardController keyboard;
 	public InputController input;
@@ -46,7 +45,7 @@ public class Game
 
 	public Game (string baseUrl)
 	{
-		loadDb = BuildLoader (baseUrl);
+		LoadDbController loadDb = BuildLoader (baseUrl);
 		canvas.SetActive (false);
 		session = Add<GameSessionController> (canvas, "session");
 		session.img1 = Add<Image> (canvas, "picture1");
@@ -135,7 +134,7 @@ public class Game
 		return Add<Text> (Btn (help.gameObject, name, click).gameObject, "cost");
 	}
 
-	private static bool Shown (Component c)
+	public static bool Shown (Component c)
 	{
 		return c.gameObject.activeInHierarchy && c.GetComponent<Button> ().enabled;
 	}

@@ -17,7 +17,7 @@ public class GameTests
 	}
 
 	private string ShownKeys {
-		get { return string.Concat (game.keyboard.keys.Where (k => k.gameObject.activeInHierarchy && k.txt.enabled).Select (k => k.KeyValue).OrderBy (c => c)); }
+		get { return string.Concat (game.keyboard.keys.Where (Game.Shown).Select (k => k.KeyValue).OrderBy (c => c)); }
 	}
 
 	private void Tap (params string[] lines)

@@ -14,7 +14,7 @@ namespace CustomUtils
 
 	public class LoadConfugurations
 	{
-		public readonly string persistentPath;
+		private readonly string persistentPath;
 		public string bundleUrl;
 		public string versionUrl;
 		public string abFileName;

@@ -32,7 +32,7 @@ namespace UnityEngine
 		public static T Instantiate<T> (T original, Transform parent) where T : Object
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object> ();
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
+			GameObject source = original as GameObject;
 			GameObject copy = Clone (source, map);
 			foreach (KeyValuePair<Object, Object> p in map) {
 				if (p.Key is Component) {
