@@ -37,11 +37,10 @@ namespace UnityEngine
 			foreach (KeyValuePair<Object, Object> p in map) {
 				if (p.Key is Component) {
 					CopyFields (p.Key, p.Value, map);
-				} else if (p.Key != source) {
+				} else {
 					((GameObject)p.Value).active = ((GameObject)p.Key).active;
 				}
 			}
-			copy.active = source.active;
 			copy.transform.parent = parent;
 			return (T)map [original];
 		}
