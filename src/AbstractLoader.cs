@@ -89,13 +89,11 @@ public abstract class AbstractLoader : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The end event fires before the download starts, so listeners run before the levels arrive.
-	/// The finished download then loads from the device.
+	/// The finished download loads from the device, which fires the end event.
 	/// </summary>
 	private void AsyncLoadLevels ()
 	{
 		Debug.Log ("Start async load levels from www");
-		eventLoadEnd.Execute ();
 		loader.DownloadLevelsFromWWW<Level, LevelsDatabase> (LevelsLoadFromWWW, LoadError);
 	}
 

@@ -28,9 +28,13 @@ public class LoaderTests
 	{
 		LoadDbController loadDb = Game.BuildLoader (new Uri (remote).AbsoluteUri);
 		completed = 0;
-		loadDb.StartDownload (() => completed++);
+		string levels = null;
+		loadDb.StartDownload (() => {
+			completed++;
+			levels = string.Join (",", loadDb.GetDatabase ().levels.Select (l => l.trueText));
+		});
 		Assert.Equal (1, completed);
-		return string.Join (",", loadDb.GetDatabase ().levels.Select (l => l.trueText));
+		return levels;
 	}
 
 	[Fact]
