@@ -27,7 +27,7 @@ public class GameSessionController : MonoBehaviour
 
 	/// <summary>
 	/// The loader is looked up in the root objects of build scene 0, so that scene must be loaded.
-	/// The listener is added on each call until the database loads.
+	/// The listener is added once, when the database loads.
 	/// </summary>
 	public void InitGameDB ()
 	{
@@ -45,10 +45,10 @@ public class GameSessionController : MonoBehaviour
 				Debug.Log ("Loader finded");
 				Debug.Log (db.name + " " + db.levels.Count);
 				dbLoaded = true;
+				input.trueText.AddListener (TrueEvent);
 			} else {
 				Debug.Log ("Loader not finded");
 			}
-			input.trueText.AddListener (TrueEvent);
 		}
 	}
 
