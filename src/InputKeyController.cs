@@ -11,10 +11,10 @@ public class InputKeyController : MonoBehaviour
 	private KeyController key;
 	public MyListener keyPressed = new MyListener ();
 	private bool isHelp = false;
-	private bool enabled = false;
+	private bool filled = false;
 
 	public bool Enabled {
-		get{ return this.enabled; }
+		get{ return this.filled; }
 	}
 
 	/// <summary>
@@ -38,7 +38,7 @@ public class InputKeyController : MonoBehaviour
 
 	public void KeyPressed (KeyController k)
 	{
-		enabled = true;
+		filled = true;
 		key = k;
 		val = key.KeyValue;
 		txt.text = key.KeyValue;
@@ -47,7 +47,7 @@ public class InputKeyController : MonoBehaviour
 
 	public void KeyHelpPressed (KeyController k)
 	{
-		enabled = true;
+		filled = true;
 		isHelp = true;
 		key = k;
 		val = key.KeyValue;
@@ -78,7 +78,7 @@ public class InputKeyController : MonoBehaviour
 
 	public void Show ()
 	{
-		enabled = true;
+		filled = true;
 		btn.enabled = true;
 		btn.GetComponent<Image> ().enabled = true;
 		txt.enabled = true;
@@ -91,7 +91,7 @@ public class InputKeyController : MonoBehaviour
 	public void Hide ()
 	{
 		if (!isHelp) {
-			enabled = false;
+			filled = false;
 			btn.enabled = false;
 			btn.GetComponent<Image> ().enabled = false;
 			txt.enabled = false;
