@@ -150,7 +150,7 @@ public class InputController : MonoBehaviour
 	private void DeleteAll ()
 	{
 		keys.Clear ();
-		foreach (Transform child in inputField.gameObject.transform) {
+		foreach (Transform child in inputField.transform) {
 			Destroy (child.gameObject);
 		}
 	}

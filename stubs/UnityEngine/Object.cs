@@ -116,10 +116,6 @@ namespace UnityEngine
 			all.Add (this);
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeSelf {
 			get { return active; }
 		}
