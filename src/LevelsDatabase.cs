@@ -54,12 +54,12 @@ public class LevelsDatabase : SingletonScriptableObject<LevelsDatabase>
 	/// </summary>
 	public Level GetNextLevel ()
 	{
-		int count = CurrentLevel;
-		if (count >= levels.Count) {
-			count = CurrentLevel = 0;
+		int index = CurrentLevel;
+		if (index >= levels.Count) {
+			index = CurrentLevel = 0;
 			levelsEnd.Execute ();
 		} 
-		return levels [count];
+		return levels [index];
 	}
 
 	public void NextLevel ()
